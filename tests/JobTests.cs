@@ -114,8 +114,8 @@ namespace SettingBluetooth.Tests
                 "Office Laptop <computer.png>", "Pixel 7 <phone.png>", "MX Keys <keyboard.png>", "MX Master <mouse.png>",
                 "LaserJet <printer.png>", "Galaxy Watch <watch.png>", "Jabra Talk <headset.png>", "Stop");
             // The bonded device is found too, and stays once under the paired group.
-            Assert.Equal(1, Regex.Matches(screen, "Galaxy Buds").Count);
-            Assert.Equal(1, Regex.Matches(screen, "Pixel 7").Count);
+            Assert.Single(Regex.Matches(screen, "Galaxy Buds"));
+            Assert.Single(Regex.Matches(screen, "Pixel 7"));
 
             screen = Tap("Stop");
             AssertInOrder(screen, "Available devices", "Pixel 7", "Scan");
@@ -127,7 +127,7 @@ namespace SettingBluetooth.Tests
             Restart();
             var screen = Tap("Pixel 7");
             AssertInOrder(screen, "Paired devices", "Galaxy Buds", "Pixel 7 Paired", "Scanning for devices...", "MX Keys");
-            Assert.Equal(1, Regex.Matches(screen, "Pixel 7").Count);
+            Assert.Single(Regex.Matches(screen, "Pixel 7"));
         }
 
         [Fact]
@@ -156,7 +156,7 @@ namespace SettingBluetooth.Tests
             AssertInOrder(screen, "Device details", "Device name", "Galaxy Buds", "Unpair");
             screen = Tap("Unpair");
             AssertInOrder(screen, "Paired devices", "Scanning for devices...", "Galaxy Buds", "Stop");
-            Assert.Equal(1, Regex.Matches(screen, "Galaxy Buds").Count);
+            Assert.Single(Regex.Matches(screen, "Galaxy Buds"));
         }
     }
 }
