@@ -171,6 +171,10 @@ namespace SettingBluetooth
                     }
                     else
                     {
+                        if (mDeviceSource.FindInPaired(ev.BtDevice) != null)
+                        {
+                            mDeviceSource.RemoveFromPaired(ev.BtDevice);
+                        }
                         if (mDeviceSource.FindInSearched(ev.BtDevice) != null)
                         {
                             mDeviceSource.UpdateState(ev.BtDevice);
@@ -232,7 +236,11 @@ namespace SettingBluetooth
                     }
                     else
                     {
-                        // A connected device not yet listed as paired is added directly.
+                        // A connected device not yet listed as paired moves there from the searched group.
+                        if (mDeviceSource.FindInSearched(ev.BtDevice) != null)
+                        {
+                            mDeviceSource.RemoveFromSearched(ev.BtDevice);
+                        }
                         mDeviceSource.AddToPaired(ev.BtDevice);
                     }
                     break;

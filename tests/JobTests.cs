@@ -133,7 +133,11 @@ namespace SettingBluetooth.Tests
         [Fact]
         public void TapsConnectAndDisconnectAPairedDevice()
         {
+            BluetoothDevice keys = null;
+            EventHandler<DiscoveryStateChangedEventArgs> found = (obj, ev) => keys = ev.DeviceFound?.Name == "MX Keys" ? ev.DeviceFound : keys;
+            BluetoothAdapter.DiscoveryStateChanged += found;
             Restart();
+            BluetoothAdapter.DiscoveryStateChanged -= found;
             Tap("Pixel 7");
             // A connected device moves to the end of the paired group.
             var screen = Tap("Galaxy Buds");
@@ -141,6 +145,14 @@ namespace SettingBluetooth.Tests
 
             screen = Tap("Galaxy Buds");
             AssertInOrder(screen, "Paired devices", "Pixel 7 Paired", "Galaxy Buds Paired", "Scanning for devices...");
+
+            // A found device that connects unpaired moves to the paired group, and back when it disconnects.
+            keys.Connect();
+            screen = NUIApplication.Screen();
+            AssertInOrder(screen, "Paired devices", "MX Keys Connected", "Scanning for devices...");
+            Assert.Single(Regex.Matches(screen, "MX Keys"));
+            keys.Disconnect();
+            Assert.Single(Regex.Matches(NUIApplication.Screen(), "MX Keys"));
         }
 
         [Fact]
